@@ -1,6 +1,7 @@
 using Altium.Ciiva;
 using Altium.Ciiva.Dto;
 using Altium.Ciiva.System;
+using PartSource.Ciiva.Extensions;
 using PartSource.Interface;
 using PartSource.Interface.Data;
 using PartSource.Interface.Preference;
@@ -34,7 +35,7 @@ namespace PartSource.Ciiva
                 
         public int PartSourceType
         {
-            get { return (int)PartSourceTypeEnum.SupplierOnly; }
+            get { return (int)Interface.Data.PartSourceType.Ciiva; }
         }
         
         public string PartSourceGuid
@@ -211,7 +212,7 @@ namespace PartSource.Ciiva
 
         public int GetTypeOfPartChoice()
         {
-            return (int)PartSourceTypeEnum.SupplierOnly;
+            return (int)PartChoiceType.Ciiva;
         }
                         
         public IEnumerable<PartItemResult> GetPartItemsByIdentifiers(IEnumerable<PartChoiceIdentifier> listOfIdentifier, List<string> options)   

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Altium.Ciiva.Dto;
 using Altium.Ciiva.System;
-using PartSource.Ciiva.Enum;
 using PartSource.Ciiva.Settings;
 using PartSource.Interface.Preference;
 

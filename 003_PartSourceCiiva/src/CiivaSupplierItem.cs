@@ -84,12 +84,12 @@ namespace PartSource.Ciiva
                 return "Updated yesterday";
             }
             // Day counts from 2 to 59 get a numeric text. The suffix is singular when the count
-            // ends in 1 but not in 11, so 21 gives "21 day" and 11 gives "11 days". The days < 21
+            // ends in 1 but not in 11, so 21 gives "21 day" and 11 gives "11 days". The days < 10
             // guard keeps the second-to-last index from being read on a single-digit string.
             if (days < 60)
             {
                 String daysString = days.ToString();
-                secondNumberCheck = (daysString[daysString.Length - 1] == '1' && (days < 21 || daysString[daysString.Length - 2] != '1'));
+                secondNumberCheck = (daysString[daysString.Length - 1] == '1' && (days < 10 || daysString[daysString.Length - 2] != '1'));
                 return "Updated " + daysString + (secondNumberCheck ? DAY : DAYS) + AGO;
             }
             // From 60 days on, months are days / 30 rounded, so 75 days gives 2.5, which
@@ -105,7 +105,7 @@ namespace PartSource.Ciiva
             // ends-in-1 rule as for days picks the singular.
             Double years = Math.Round((days / 365));
             String yearsString = years.ToString();
-            secondNumberCheck = (yearsString[yearsString.Length - 1] == '1' && (years < 21 || yearsString[yearsString.Length - 2] != '1'));
+            secondNumberCheck = (yearsString[yearsString.Length - 1] == '1' && (years < 10 || yearsString[yearsString.Length - 2] != '1'));
             return "Updated " + yearsString + (secondNumberCheck ? YEAR : YEARS) + AGO;
         }
         

@@ -5,8 +5,6 @@ using Altium.Ciiva;
 using Altium.Ciiva.System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using PartSource.Ciiva.Component;
-using PartSource.Ciiva.Component.Models;
 using PartSource.Ciiva.Extensions;
 using PartSource.Ciiva.Properties;
 using PartSource.Ciiva.Settings;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -17,7 +18,7 @@ namespace PartSource.Ciiva
         {
             var s = Encoding.UTF8.GetString(json);
 
-            if (s.StartsWith(ByteOrderMarkUtf8))
+            if (s.StartsWith(ByteOrderMarkUtf8, StringComparison.Ordinal))
             {
                 s = s.Remove(0, ByteOrderMarkUtf8.Length);
             }
