@@ -21,7 +21,7 @@ namespace SDKSupplier
             // Styles are initialised before the supplier is created so its options form renders
             // with them.
             Style.Init();
-            return new Supplier("Ciiva", client);
+            return new CiivaSupplier("Ciiva", client);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DevExpress.Skins;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;

@@ -238,12 +238,12 @@ namespace SupplierCiiva.Ciiva
     /// Host-facing supplier aggregator; it loads preferences once at construction and shares that
     /// object with every search handler and the options form.
     /// </summary>
-    public class Supplier : SCH.Supplier, ISupplierAggregator
+    public class CiivaSupplier : SCH.Supplier, ISupplierAggregator
     {
         readonly CiivaSupplierPreferences supplierPreferences;
         readonly IClient client;
 
-        public Supplier(string sourceName, IClient client)
+        public CiivaSupplier(string sourceName, IClient client)
             : base(sourceName)
         {
             this.client = client;
@@ -574,15 +574,15 @@ namespace SupplierCiiva.Ciiva
             try
             {
                 var startTime = Environment.TickCount;
-                // The transport set is read as a set of PartItemFilter values; only Available
+                // The transport set is read as a set of PartItemFilter values; only InStock
                 // changes the request, and every other filter is ignored.
                 var searchFilters = SetHelper<PartItemFilter>.GetEnumSet(argSearchFilters, 3);
 
                 var filter = PartItemFilter.None;
 
-                if (searchFilters.Contains(PartItemFilter.Available))
+                if (searchFilters.Contains(PartItemFilter.InStock))
                 {
-                    filter = PartItemFilter.Available;
+                    filter = PartItemFilter.InStock;
                 }
 
                 var request = new PartSearchRequest
@@ -659,7 +659,7 @@ namespace SupplierCiiva.Ciiva
         {
             parsedName = string.Empty;
             parsedPartNumber = string.Empty;
-            var num = EDP.Utils.DeEscapingStrings(sourceNumber).ToList();
+            var num = PartSource.Interface.Utils.DeEscapingStrings(sourceNumber).ToList();
             if (num.Count == 2)
             {
                 parsedName = num[0];
