@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using DXP;
 using SCH;
 using SDKSupplier;
@@ -49,7 +50,7 @@ namespace HostExample
 
     /// <summary>
     /// Does the host's part for the plug-in:
-    ///   keyword TEXT [instock] | mpn INPUT | spn INPUT | url INPUT | native NAMES TEXT | subsuppliers | reload
+    ///   keyword TEXT [instock] | mpn INPUT | spn INPUT | url INPUT | native NAMES TEXT | subsuppliers | reload | options
     /// </summary>
     static class Program
     {
@@ -82,13 +83,46 @@ namespace HostExample
                 case "subsuppliers":
                     PrintSubSuppliers(supplier);
                     return 0;
+                case "options":
+                    ShowOptions(supplier);
+                    return 0;
                 case "reload":
                     supplier.SetState_Options(string.Empty);
                     PrintSubSuppliers(supplier);
                     return 0;
             }
-            Console.Error.WriteLine("usage: keyword TEXT [instock] | mpn INPUT | spn INPUT | url INPUT | native NAMES TEXT | subsuppliers | reload");
+            Console.Error.WriteLine("usage: keyword TEXT [instock] | mpn INPUT | spn INPUT | url INPUT | native NAMES TEXT | subsuppliers | reload | options");
             return 2;
+        }
+
+        /// <summary>
+        /// The host's options dialog: the supplier's page with OK, Cancel, Defaults and Import
+        /// (the newest earlier installation's settings).
+        /// </summary>
+        static void ShowOptions(Supplier supplier)
+        {
+            var page = supplier.GetOptionsPage().Form;
+            page.Dock = DockStyle.Fill;
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var defaults = new Button { Text = "Defaults" };
+            defaults.Click += (sender, e) => page.SetDefaultState();
+            var import = new Button { Text = "Import" };
+            import.Click += (sender, e) =>
+            {
+                page.GetDataManager().LoadSettingsFromPreviousVersion(0);
+                page.SetStateControls();
+            };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+            buttons.Controls.AddRange(new Control[] { cancel, ok, defaults, import });
+            var dialog = new Form { Text = "Preferences", Width = 1300, Height = 700, AcceptButton = ok, CancelButton = cancel };
+            dialog.Controls.Add(page);
+            dialog.Controls.Add(buttons);
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                page.GetStateControls();
+                PrintSubSuppliers(supplier);
+            }
         }
 
         static void PrintSubSuppliers(Supplier supplier)

@@ -127,11 +127,7 @@ namespace DevExpress.XtraEditors
             Appearance = new Utils.AppearanceObject();
         }
 
-        public bool AllowFocus
-        {
-            get { return GetStyle(ControlStyles.Selectable); }
-            set { SetStyle(ControlStyles.Selectable, value); }
-        }
+        public bool AllowFocus { get; set; }
 
         public ImageLocation ImageLocation { get; set; }
 

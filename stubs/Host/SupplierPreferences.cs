@@ -135,10 +135,13 @@ namespace SupplierPreferences
             return CreateDataManager();
         }
 
-        protected override void OnLoad(EventArgs e)
+        protected override void OnVisibleChanged(EventArgs e)
         {
-            base.OnLoad(e);
-            SetStateControlsImpl();
+            base.OnVisibleChanged(e);
+            if (Visible && Parent != null && Parent.Visible)
+            {
+                SetStateControlsImpl();
+            }
         }
 
         protected virtual void SetStateControlsImpl()

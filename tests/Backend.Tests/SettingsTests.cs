@@ -32,6 +32,7 @@ namespace Backend.Tests
             Assert.True(defaults.OrderedLocations.All(l => l.Enabled));
 
             defaults.SelectedSuppliers.RemoveAt(0);
+            defaults.OrderedCurrencies = defaults.OrderedCurrencies.Clone();
             defaults.OrderedCurrencies[0].Enabled = false;
             manager.SavePreference(defaults);
             var loaded = (CiivaPreference)manager.GetPreferences();
