@@ -148,10 +148,7 @@ namespace SCH
     {
         public SupplierSearchStatistics(string supplierName)
         {
-            SupplierName = supplierName;
         }
-
-        public string SupplierName { get; private set; }
 
         public int SearchResultCount { get; private set; }
 

@@ -215,13 +215,7 @@ namespace Backend.Tests
             Show(next);
 
             Assert.Equal("Digikey,Farnell,Mouser", Checked(List("listOfSuppliers")));
-            Assert.Equal(new[] { "Digikey", "Farnell", "Mouser" }, SubSuppliers(next));
-        }
-
-        static string[] SubSuppliers(Supplier supplier)
-        {
-            var names = (IStrings)((ISupplierAggregator)supplier).Internal_GetSubSupplierNameList();
-            return Enumerable.Range(0, names.GetCount()).Select(names.GetItem).ToArray();
+            Assert.Equal("Digikey,Farnell,Mouser", PluginTests.SubSuppliers(next));
         }
 
         [Fact]
@@ -233,7 +227,7 @@ namespace Backend.Tests
             page.SetDefaultState();
 
             Assert.Equal("Digikey,Farnell,Mouser,Newark", Checked(List("listOfSuppliers")));
-            Assert.Equal(new[] { "Digikey", "Farnell", "Mouser", "Newark" }, SubSuppliers(CreateSupplier()));
+            Assert.Equal("Digikey,Farnell,Mouser,Newark", PluginTests.SubSuppliers(CreateSupplier()));
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace Backend.Tests
             return handler;
         }
 
-        static string SubSuppliers(Supplier supplier)
+        internal static string SubSuppliers(Supplier supplier)
         {
             var names = (IStrings)((ISupplierAggregator)supplier).Internal_GetSubSupplierNameList();
             return string.Join(",", Enumerable.Range(0, names.GetCount()).Select(names.GetItem));
