@@ -18,15 +18,15 @@ namespace PartSource.Interface
 
         /// <summary>
         /// Expects a quoted pair such as "a"."b", which yields a and b. The first part may itself
-        /// be a quoted pair. If there is no match, the result is empty. A null input throws from
-        /// Regex.
+        /// be a quoted pair. If there is no match, the result still holds two empty strings,
+        /// because the group count comes from the pattern. A null input throws from Regex.
         /// </summary>
         public static IEnumerable<string> DeEscapingStrings(string escapedString)
         {
             var match = Regex.Match(escapedString, "^\"(\".*?\".\".*?\"|.*?)\"\\.\"(.*?)\"$");
             var strings = new List<string>(match.Groups.Count - 1);
 
-            for (var i = 1; match.Success && i < match.Groups.Count; i++)
+            for (var i = 1; i < match.Groups.Count; i++)
             {
                 strings.Add(match.Groups[i].Value);
             }
