@@ -44,6 +44,7 @@ namespace Backend.Tests
             var part = new PartItem
             {
                 DocumentItems = new List<string> { "doc" },
+                ParameterItems = new List<ParameterItem> { new ParameterItem { Name = "Package", Value = "DIP-8" } },
                 SupplierItems = new List<SupplierItem>
                 {
                     new SupplierItem { Sku = "A", PriceItems = new List<PriceItem> { new PriceItem { Price = 1 } }, StockItems = null }
@@ -53,9 +54,11 @@ namespace Backend.Tests
             var copy = (PartItem)part.Clone();
             ((List<string>)copy.DocumentItems).Add("other");
             copy.SupplierItems.First().PriceItems.First().Price = 2;
+            copy.ParameterItems.First().Value = "SOIC-8";
 
             Assert.Single(part.DocumentItems);
             Assert.Equal(1, part.SupplierItems.First().PriceItems.First().Price);
+            Assert.Equal("DIP-8", part.ParameterItems.Single().Value);
             Assert.Null(copy.SupplierItems.First().StockItems);
         }
     }

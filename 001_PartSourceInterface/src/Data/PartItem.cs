@@ -29,9 +29,9 @@ namespace PartSource.Interface.Data
         public IEnumerable<SupplierItem> SupplierItems { get; set; }
 
         /// <summary>
-        /// DocumentItems is copied into a new list. Each SupplierItem is cloned, so its price,
-        /// stock and parameter lists are not shared with the original. A null collection stays
-        /// null.
+        /// DocumentItems is copied into a new list, and each ParameterItem is cloned. Each
+        /// SupplierItem is cloned, so its price, stock and parameter lists are not shared with the
+        /// original. A null collection stays null.
         /// </summary>
         public object Clone()
         {
@@ -44,6 +44,7 @@ namespace PartSource.Interface.Data
                 Category = Category,
                 ProductPhotoUrl = ProductPhotoUrl,
                 DocumentItems = DocumentItems == null ? null : new List<string>(DocumentItems),
+                ParameterItems = ParameterItems == null ? null : new List<ParameterItem>(ParameterItems.Select(p => (ParameterItem)p.Clone())),
                 SupplierItems = SupplierItems == null ? null : new List<SupplierItem>(SupplierItems.Select(p => (SupplierItem)p.Clone()))
             };
         }

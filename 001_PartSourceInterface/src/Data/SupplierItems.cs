@@ -98,6 +98,7 @@ namespace PartSource.Interface.Data
                 Sku = Sku,
                 SupplierUrl = SupplierUrl,
                 Currency = Currency,
+                LastUpdated = LastUpdated,
                 PriceItems = PriceItems == null ? null : new List<PriceItem>(PriceItems.Select(p => (PriceItem)p.Clone())),
                 StockItems = StockItems == null ? null : new List<StockItem>(StockItems.Select(p => (StockItem)p.Clone())),
                 ParameterItems = ParameterItems == null ? null : new List<ParameterItem>(ParameterItems.Select(p => (ParameterItem)p.Clone()))

@@ -67,7 +67,7 @@ namespace PartSource.Interface.Extensions
 
         /// <summary>
         /// Returns the text after the option name, taken from the first non-empty entry that
-        /// contains the name, ignoring case. For example, option "Key=" with the entry "Key=42"
+        /// starts with the name, ignoring case. For example, option "Key=" with the entry "Key=42"
         /// returns "42". A null sequence or no hit returns null, and a null option throws.
         /// </summary>
         public static string GetOptionValue(this IEnumerable<string> options, string option)
@@ -75,7 +75,7 @@ namespace PartSource.Interface.Extensions
             if (option == null) throw new ArgumentNullException("option");
             if (options == null) return null;
 
-            var result = options.FirstOrDefault(o => !string.IsNullOrEmpty(o) && o.IndexOf(option, 0, StringComparison.OrdinalIgnoreCase) > -1);
+            var result = options.FirstOrDefault(o => !string.IsNullOrEmpty(o) && o.StartsWith(option, StringComparison.OrdinalIgnoreCase));
             if (string.IsNullOrEmpty(result)) return null;
 
             var optionvalue = result.Substring(option.Length, result.Length - option.Length);
