@@ -109,9 +109,14 @@ namespace Backend.Tests
             var escaped = Handler().SearchByManufacturerPartNumber("\"Texas Instruments\".\"LM358P\"", 1);
             Assert.Equal("Farnell", ((SupplierSourceRelationship)escaped.GetSourceRelationship(0)).SupplierName);
 
+            listener.Reports.Clear();
             var plain = Handler().SearchByManufacturerPartNumber("ne555p", 1);
             Assert.Equal(2u, plain.GetCount());
+            Assert.Equal(new[] { "result", "result", "completed" }, listener.Reports);
+
+            listener.Reports.Clear();
             Assert.Equal(0u, Handler().SearchByManufacturerPartNumber("\"Murata\".\"NE555P\"", 1).GetCount());
+            Assert.Equal(new[] { "completed" }, listener.Reports);
         }
 
         [Fact]
@@ -150,6 +155,8 @@ namespace Backend.Tests
 
             Assert.Equal("https://example.com/ciiva/ne555p", supplier.GetSearchUrl("\"Mouser\".\"595-NE555P\""));
             Assert.Equal(string.Empty, supplier.GetSearchUrl("\"Farnell\".\"1234567\""));
+            Assert.Equal(string.Empty, supplier.GetSearchUrl("595-NE555P"));
+            Assert.Equal(string.Empty, supplier.GetSearchUrl("\"Mouser\".\"no-such-sku\""));
         }
 
         [Fact]

@@ -265,13 +265,13 @@ namespace SupplierCiiva.Ciiva
 
         /// <summary>
         /// Performs a full supplier part number search just to read the "Ciiva Url" parameter, and
-        /// returns an empty string when the search yields no such parameter.
+        /// returns an empty string when the search yields no result or no such parameter.
         /// </summary>
         protected override string DoGetSearchUrl(string partNumber)
         {
             var handler = new CiivaSupplierSearchHandler(SourceName(), supplierPreferences);
             var src = handler.SearchBySupplierPartNumber(partNumber, null, 0);
-            var parameter = src.GetState_ParameterByName("Ciiva Url");
+            var parameter = src == null ? null : src.GetState_ParameterByName("Ciiva Url");
             if (parameter != null)
             {
                 return parameter.GetState_Value();
@@ -540,8 +540,6 @@ namespace SupplierCiiva.Ciiva
                     }
                 }
 
-                // The first entry is reported a second time after the loop.
-                ReportSearchResult(returnResults.GetSourceRelationship(0), argHandle);
                 ReportSearchCompleted(argHandle, true);
 
                 return returnResults;
