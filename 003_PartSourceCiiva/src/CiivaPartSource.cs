@@ -222,9 +222,9 @@ namespace PartSource.Ciiva
             // not run twice here.
             var partIdentifiers = listOfIdentifier as IList<PartChoiceIdentifier> ?? listOfIdentifier.ToList();
             var detail = GetSupplierItemsByMultiplePartIdentifier(partIdentifiers, options).ToList();
-            // The original sequence is iterated again here; identifiers with no match are left out
-            // of the results instead of being marked as failed.
-            foreach (var identifier in listOfIdentifier)
+            // Identifiers with no match are left out of the results instead of being marked as
+            // failed.
+            foreach (var identifier in partIdentifiers)
             {
                 PartItemWithPartIdentifier part = null;
                 // A PartId match takes priority; the Mpn and manufacturer pair is used only when

@@ -9,8 +9,8 @@ using PartSource.Interface.Preference;
 namespace PartSource.Ciiva
 {
     /// <summary>
-    /// Serialized by data contract, so only members marked DataMember are written; a deserializer
-    /// that skips constructors leaves the two lists null.
+    /// Serialized by data contract, so only members marked DataMember are written; the two lists
+    /// are set empty after deserializing when the data leaves them null.
     /// </summary>
     [DataContract]
     public class CiivaPreference : PartSourcePreference
@@ -26,8 +26,26 @@ namespace PartSource.Ciiva
         }
 
         /// <summary>
-        /// True when both hold the same number of items and every item of x has a match in y under
-        /// the comparer; order is ignored.
+        /// A deserializer that skips the constructor, or data with null lists, would leave the
+        /// supplier lists null; they then start empty as in the constructor.
+        /// </summary>
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (SelectedSuppliers == null)
+            {
+                SelectedSuppliers = new List<Supplier>();
+            }
+
+            if (NativeSuppliers == null)
+            {
+                NativeSuppliers = new List<string>();
+            }
+        }
+
+        /// <summary>
+        /// True when both hold the same number of items and every item of each has a match in the
+        /// other under the comparer; order is ignored.
         /// </summary>
         public static bool IsEqualsSuppliers(IEnumerable<Supplier> x, IEnumerable<Supplier> y)
         {
@@ -209,7 +227,7 @@ namespace PartSource.Ciiva
             }
 
             var res = xL.Except(yL, comparer);
-            return !res.Any();
+            return !res.Any() && !yL.Except(xL, comparer).Any();
         }
 
         

@@ -72,7 +72,7 @@ namespace PartSource.Ciiva
         {
             // Suppliers with no region mapping are always returned, whatever regions are passed,
             // so an empty or all-disabled selection still yields them.
-            var result = AllSupplierWithoutLocation.Value.ToList();
+            var result = AllSupplierWithoutLocation.Value.Select(l => (Supplier)l.Clone()).ToList();
             // Only regions that are passed in and enabled keep their mapped suppliers. Distinct
             // collapses a supplier reached through several regions, and clones keep callers' edits
             // off the cached list.

@@ -218,8 +218,9 @@ namespace PartSource.Ciiva
             // Try to get the prices for the preferred location
             if (preferedLocations != null)
             {
-                // The first preferred location with any price breaks wins, and its first break's
-                // currency is reported. The preferred currency is not considered on this path.
+                // The first preferred location with any price breaks wins, and only its breaks in
+                // its first break's currency are returned. The preferred currency is not
+                // considered on this path.
                 foreach (var prefLocation in preferedLocations)
                 {
                     // This comparison calls Equals on the entry's own LocationName, so a price
@@ -228,14 +229,16 @@ namespace PartSource.Ciiva
 
                     if (priceBreaks.Any())
                     {
-                        currency = priceBreaks.First().CurrencyName;
-                        return ConvertCivaPriceBreaks(priceBreaks);
+                        var locationCurrency = priceBreaks.First().CurrencyName;
+                        currency = locationCurrency;
+                        return ConvertCivaPriceBreaks(priceBreaks.Where(p => String.Equals(p.CurrencyName, locationCurrency, StringComparison.OrdinalIgnoreCase)));
                     }
                 }
             }
 
-            // Gets the first 'priceLocation' available
+            // Gets the first 'priceLocation' available, and the currency of its first break
             var priceLocation = supplierComponent.PriceBreaks.First().LocationName;
+            var priceCurrency = supplierComponent.PriceBreaks.First().CurrencyName;
 
             //Try get Price in preferred Currency for the first 'priceLocation'
             if (!String.IsNullOrEmpty(preferedCurrency))
@@ -245,10 +248,10 @@ namespace PartSource.Ciiva
                 priceBreaks = supplierComponent.PriceBreaks.Where(p => String.Equals(p.CurrencyName, preferedCurrency, StringComparison.OrdinalIgnoreCase) && String.Equals(priceLocation, p.LocationName, StringComparison.OrdinalIgnoreCase));
             }
 
-            //fallback default priceLocation without currency preference
+            //fallback default priceLocation in its first break's currency
             if (!priceBreaks.Any())
             {
-                priceBreaks = supplierComponent.PriceBreaks.Where(p => String.Equals(priceLocation, p.LocationName, StringComparison.OrdinalIgnoreCase));
+                priceBreaks = supplierComponent.PriceBreaks.Where(p => String.Equals(priceLocation, p.LocationName, StringComparison.OrdinalIgnoreCase) && String.Equals(priceCurrency, p.CurrencyName, StringComparison.OrdinalIgnoreCase));
             }
 
             if (priceBreaks.Any())

@@ -39,8 +39,13 @@ namespace Backend.Tests
 
             Assert.True(CiivaPreference.IsEqualsSuppliers(defaults.SelectedSuppliers, loaded.SelectedSuppliers));
             Assert.True(CiivaPreference.IsEqualsCurrencies(defaults.OrderedCurrencies, loaded.OrderedCurrencies));
+            Assert.True(CiivaPreference.IsEqualsCurrencies(new[] { new CurrencyOrder { CurrencyCode = "usd" } }, new[] { new CurrencyOrder { CurrencyCode = "USD" } }));
+            Assert.Single(new HashSet<CurrencyOrder> { new CurrencyOrder { CurrencyCode = "usd" }, new CurrencyOrder { CurrencyCode = "USD" } });
             Assert.False(CiivaPreference.IsEqualsSuppliers(defaults.SelectedSuppliers, CiivaPreference.GetDefaultPreference().SelectedSuppliers));
             Assert.Equal(new List<string> { "element14" }, loaded.SelectedSuppliers.Single(s => s.SupId == 2).Aliases);
+
+            repository.Settings = "{\"SelectedSuppliers\":[{\"SupId\":5,\"SupName\":\"Mouser\"}],\"NativeSuppliers\":null}";
+            Assert.Equal("Mouser", ((CiivaPreference)manager.GetPreferences()).GetSelectedSuppliersWithoutNative().Single().SupName);
         }
 
         [Fact]
@@ -78,7 +83,8 @@ namespace Backend.Tests
                 PriceBreaks = new List<CurrentPriceBreak>
                 {
                     new CurrentPriceBreak { LocationName = "US", CurrencyName = "USD", MinQuantity = 1, UnitPrice = 0.5m },
-                    new CurrentPriceBreak { LocationName = "Germany", CurrencyName = "EUR", MinQuantity = 1, UnitPrice = 0.47m }
+                    new CurrentPriceBreak { LocationName = "Germany", CurrencyName = "EUR", MinQuantity = 1, UnitPrice = 0.47m },
+                    new CurrentPriceBreak { LocationName = "Germany", CurrencyName = "GBP", MinQuantity = 1, UnitPrice = 0.41m }
                 },
                 StockItems = new List<StockItem> { new StockItem { LocationName = "US", Quantity = 1200 }, new StockItem { LocationName = "Germany", Quantity = 300 } }
             };
@@ -94,6 +100,11 @@ namespace Backend.Tests
             var byCurrency = Item(offer, preference).SupplierItems.Single();
             Assert.Equal("EUR", byCurrency.Currency);
             Assert.Null(byCurrency.StockItems);
+
+            preference.OrderedCurrencies[0].CurrencyCode = "gbp";
+            var firstCurrency = Item(offer, preference).SupplierItems.Single();
+            Assert.Equal("USD", firstCurrency.Currency);
+            Assert.Equal(0.5m, firstCurrency.PriceItems.Single().Price);
 
             preference.OrderedCurrencies[0].Enabled = false;
             var noCurrency = Item(offer, preference).SupplierItems.Single();

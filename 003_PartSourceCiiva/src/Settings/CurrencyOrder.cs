@@ -20,9 +20,8 @@ namespace PartSource.Ciiva.Settings
         {
             if (!string.IsNullOrEmpty(this.CurrencyCode))
             {
-                // This uses the case-sensitive string hash while Equals ignores case, so "usd" and
-                // "USD" are equal yet can hash differently.
-                return this.CurrencyCode.GetHashCode();
+                // The hash ignores case as Equals does, so "usd" and "USD" hash alike.
+                return StringComparer.OrdinalIgnoreCase.GetHashCode(this.CurrencyCode);
             }
             return 0;
         }
@@ -86,9 +85,9 @@ namespace PartSource.Ciiva.Settings
                 return 0;
             }
 
-            // Hash covers code and order but not Enabled, which only makes entries that differ by
-            // Enabled collide.
-            return Tuple.Create(obj.CurrencyCode, obj.Order).GetHashCode();
+            // Hash covers code, ignoring case as Equals does, and order but not Enabled, which only
+            // makes entries that differ by Enabled collide.
+            return Tuple.Create(StringComparer.OrdinalIgnoreCase.GetHashCode(obj.CurrencyCode), obj.Order).GetHashCode();
         }
     }
 }
