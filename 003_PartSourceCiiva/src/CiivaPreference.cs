@@ -9,8 +9,7 @@ using PartSource.Interface.Preference;
 namespace PartSource.Ciiva
 {
     /// <summary>
-    /// Serialized by data contract, so only members marked DataMember are written; the two lists
-    /// are set empty after deserializing when the data leaves them null.
+    /// Serialized by data contract, so only members marked DataMember are written.
     /// </summary>
     [DataContract]
     public class CiivaPreference : PartSourcePreference
