@@ -85,13 +85,13 @@ namespace PartSource.Ciiva
 
                 CiivaSupplierManager ciivaSupplierManager = new CiivaSupplierManager(preference.Value);
 
-                IEnumerable<CiivaModelRelationship> ciivaItemAdaptors= 
+                IEnumerable<CiivaModelRelationship> ciivaModelRelationships= 
                     ciivaSupplierManager.BuildModelRelationships(
                     response.ManufacturerComponents.Select(m => new PartIdentifierWithManufacturerComponentDetail{ Details = m }),
                     request.Options,
                     suppliedItemInStockOnly);
                 
-                List<PartItem> parts = ciivaItemAdaptors.Select(relationshipModel => 
+                List<PartItem> parts = ciivaModelRelationships.Select(relationshipModel => 
                     new CiivaSupplierItem(relationshipModel, preference.Value))
                     .Cast<PartItem>().ToList();
 
@@ -338,8 +338,8 @@ namespace PartSource.Ciiva
             ICiivaClient ciivaClient = CreateCiivaClient();
             // Batches of 25 identifiers keep each request bounded; 60 identifiers make three
             // calls, of 25, 25 and 10.
-            var chunckIdentifers = listOfIdentifier.ChunkBy(25);
-            foreach (var identifierList in chunckIdentifers)
+            var identifierChunks = listOfIdentifier.ChunkBy(25);
+            foreach (var identifierList in identifierChunks)
             {
                 var searchRequest = new RequestMultipleManufacturerComponentsByPartNumber
                                         {
@@ -370,11 +370,11 @@ namespace PartSource.Ciiva
                     // part.
                     if (result[i] != null && result[i].Any())
                     {
-                        var componet = result[i].First();
+                        var component = result[i].First();
                         var query = identifierList[i];
                         manufacturerComponents.Add(new PartIdentifierWithManufacturerComponentDetail
                                                        {
-                                                           Details = componet,
+                                                           Details = component,
                                                            Identifier = new PartIdentifier
                                                                             {
                                                                                 ManufacturerName = query.ManufacturerName,

@@ -106,9 +106,9 @@ namespace PartSource.Ciiva
 
             foreach (var selectedSupplier in SelectedSuppliers)
             {
-                bool sNative = !NativeSuppliers.Contains(selectedSupplier.SupName.ToUpper());
+                bool notNative = !NativeSuppliers.Contains(selectedSupplier.SupName.ToUpper());
 
-                if (sNative)
+                if (notNative)
                 {
                     bool anyInAliases = selectedSupplier.Aliases.Any(a => NativeSuppliers.Contains(a.ToUpper()));
 
@@ -174,7 +174,7 @@ namespace PartSource.Ciiva
         /// <summary>
         /// Возвращет список всех Валюты с учетом порядка среди выбранных
         /// </summary>
-        public List<CurrencyOrder> GetСurrencies()
+        public List<CurrencyOrder> GetCurrencies()
         {
             var lcs = new List<CurrencyOrder>();
 

@@ -24,7 +24,7 @@ namespace PartSource.Ciiva
         new Lazy<List<Supplier>>(GetDefaultSuppliers);
 
         private static readonly Lazy<List<CurrencyOrder>> AllAvailableCurrencies =
-        new Lazy<List<CurrencyOrder>>(GetAvaliableCurrencies);
+        new Lazy<List<CurrencyOrder>>(GetAvailableCurrencies);
 
         private static readonly Lazy<List<CurrencyOrder>> AllDefaultCurrencies =
         new Lazy<List<CurrencyOrder>>(GetDefaultCurrencies);
@@ -200,7 +200,7 @@ namespace PartSource.Ciiva
             return currencyOrders;
         }
 
-        private static List<CurrencyOrder> GetAvaliableCurrencies()
+        private static List<CurrencyOrder> GetAvailableCurrencies()
         {
             return GetCurrencyList(false);
         }

@@ -53,7 +53,7 @@ namespace PartSource.Ciiva
 
         private IEnumerable<SupplierItem> ConvertSupplierItems(List<Altium.Ciiva.Dto.AltiumSupplierComponent> supplierComponents, List<string> options)
         {
-            return supplierComponents.ConvertAll(sc => ConvertSupplierItems(sc, options));
+            return supplierComponents.ConvertAll(sc => ConvertSupplierItem(sc, options));
         }
 
         private string ConvertDate(DateTime? date)
@@ -74,7 +74,7 @@ namespace PartSource.Ciiva
             // "today".
             Double days = Math.Round((DateTime.UtcNow - (DateTime)date).TotalDays);
 
-            bool secondNumberCheck;
+            bool isSingular;
             if (days < 1)
             {
                 return "Updated today";
@@ -89,8 +89,8 @@ namespace PartSource.Ciiva
             if (days < 60)
             {
                 String daysString = days.ToString();
-                secondNumberCheck = (daysString[daysString.Length - 1] == '1' && (days < 10 || daysString[daysString.Length - 2] != '1'));
-                return "Updated " + daysString + (secondNumberCheck ? DAY : DAYS) + AGO;
+                isSingular = (daysString[daysString.Length - 1] == '1' && (days < 10 || daysString[daysString.Length - 2] != '1'));
+                return "Updated " + daysString + (isSingular ? DAY : DAYS) + AGO;
             }
             // From 60 days on, months are days / 30 rounded, so 75 days gives 2.5, which
             // Math.Round rounds to even and yields 2. Counts from 60 up to about 344 days stay in
@@ -105,11 +105,11 @@ namespace PartSource.Ciiva
             // ends-in-1 rule as for days picks the singular.
             Double years = Math.Round((days / 365));
             String yearsString = years.ToString();
-            secondNumberCheck = (yearsString[yearsString.Length - 1] == '1' && (years < 10 || yearsString[yearsString.Length - 2] != '1'));
-            return "Updated " + yearsString + (secondNumberCheck ? YEAR : YEARS) + AGO;
+            isSingular = (yearsString[yearsString.Length - 1] == '1' && (years < 10 || yearsString[yearsString.Length - 2] != '1'));
+            return "Updated " + yearsString + (isSingular ? YEAR : YEARS) + AGO;
         }
         
-        private SupplierItem ConvertSupplierItems(
+        private SupplierItem ConvertSupplierItem(
             Altium.Ciiva.Dto.AltiumSupplierComponent supplierComponent, List<string> options)
         {
             SupplierItem item = new SupplierItem();
@@ -231,7 +231,7 @@ namespace PartSource.Ciiva
                     {
                         var locationCurrency = priceBreaks.First().CurrencyName;
                         currency = locationCurrency;
-                        return ConvertCivaPriceBreaks(priceBreaks.Where(p => String.Equals(p.CurrencyName, locationCurrency, StringComparison.OrdinalIgnoreCase)));
+                        return ConvertCiivaPriceBreaks(priceBreaks.Where(p => String.Equals(p.CurrencyName, locationCurrency, StringComparison.OrdinalIgnoreCase)));
                     }
                 }
             }
@@ -259,7 +259,7 @@ namespace PartSource.Ciiva
                 currency = priceBreaks.First().CurrencyName;
             }
 
-            return ConvertCivaPriceBreaks(priceBreaks);
+            return ConvertCiivaPriceBreaks(priceBreaks);
         }
 
         private IEnumerable<ParameterItem> GetTechnicalParameters(Altium.Ciiva.Dto.ManufacturerComponentDetail component)
@@ -298,7 +298,7 @@ namespace PartSource.Ciiva
                             }).ToList();
         }
 
-        private IEnumerable<PriceItem> ConvertCivaPriceBreaks(IEnumerable<Altium.Ciiva.Dto.CurrentPriceBreak> priceBreaks)
+        private IEnumerable<PriceItem> ConvertCiivaPriceBreaks(IEnumerable<Altium.Ciiva.Dto.CurrentPriceBreak> priceBreaks)
         {
             return priceBreaks?.Select(p => new PriceItem { BreakQuantity = p.MinQuantity, Price = p.UnitPrice}).ToList();
         }

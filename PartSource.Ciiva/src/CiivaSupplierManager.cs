@@ -182,8 +182,8 @@ namespace PartSource.Ciiva
 
         private IEnumerable<Altium.Ciiva.Dto.ManufacturerComponentDetail> GetManufacturerComponentByListOfSupplierComponentId(IEnumerable<Altium.Ciiva.Dto.SupplierComponent> supplierComponents)
         {
-            var listOfManufaturerComponentId = supplierComponents.Select(sc => sc.ManufacturerComponentId).ToList();
-            return GetManufacturerComponentsById(listOfManufaturerComponentId);
+            var listOfManufacturerComponentId = supplierComponents.Select(sc => sc.ManufacturerComponentId).ToList();
+            return GetManufacturerComponentsById(listOfManufacturerComponentId);
         }
 
         /// <summary>

@@ -42,12 +42,12 @@ namespace PartSource.Ciiva.Settings
             var list = new List<Tuple<string, CiivaSupplierLocation>>();
             foreach (var ciivaLocation in ciivaLocations)
             {
-                var matChingList = CiivaSupplierLocations.Where(cl =>
+                var matchingList = CiivaSupplierLocations.Where(cl =>
                     (!cl.IsRegex && string.Equals(cl.CiivaLocation, ciivaLocation, StringComparison.OrdinalIgnoreCase)) || 
                     (cl.IsRegex && Regex.IsMatch(ciivaLocation, cl.CiivaLocation))).ToList();
-                if (matChingList.Any())
+                if (matchingList.Any())
                 {
-                    list.AddRange(matChingList.Select(l => new Tuple<string, CiivaSupplierLocation>(ciivaLocation, l))); 
+                    list.AddRange(matchingList.Select(l => new Tuple<string, CiivaSupplierLocation>(ciivaLocation, l))); 
                 }
             }
 
@@ -62,8 +62,8 @@ namespace PartSource.Ciiva.Settings
 
         private static IEnumerable<CiivaSupplierLocation> GetCiivaSupplierLocations()
         {
-            var unzippedBytes = Utils.ConvertToJsonString(Resources.CiivaSupplierLocations);
-            return JsonConvert.DeserializeObject<List<CiivaSupplierLocation>>(unzippedBytes);
+            var json = Utils.ConvertToJsonString(Resources.CiivaSupplierLocations);
+            return JsonConvert.DeserializeObject<List<CiivaSupplierLocation>>(json);
         }
     }
 }

@@ -314,9 +314,9 @@ namespace SupplierCiiva.Ciiva
         public object Internal_GetSubSupplierNameList()
         {
             var subSuppliers = new ADStrings();
-            foreach (var suplier in supplierPreferences.Preference.SelectedSuppliers)
+            foreach (var supplier in supplierPreferences.Preference.SelectedSuppliers)
             {
-                subSuppliers.Add(suplier.SupName);
+                subSuppliers.Add(supplier.SupName);
             }
             return subSuppliers;
         }
@@ -444,12 +444,12 @@ namespace SupplierCiiva.Ciiva
                     {
                         var sItems = p.SupplierItems;
 
-                        var suplierItem = sItems.FirstOrDefault(item => string.Equals(item.SupplierName, supplierName, StringComparison.OrdinalIgnoreCase));
+                        var supplierItem = sItems.FirstOrDefault(item => string.Equals(item.SupplierName, supplierName, StringComparison.OrdinalIgnoreCase));
 
-                        if (suplierItem != null)
+                        if (supplierItem != null)
                         {
                             partItem = p;
-                            selectedSupplierItem = suplierItem;
+                            selectedSupplierItem = supplierItem;
                             break;
                         }
                     }
