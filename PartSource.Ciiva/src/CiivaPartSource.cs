@@ -23,7 +23,7 @@ namespace PartSource.Ciiva
         /// <summary>
         /// One client is shared by every instance and thread, and it is created on first use.
         /// </summary>
-        static readonly Lazy<ICiivaClient> CiivaClientFactory = new Lazy<ICiivaClient>(()=>new CiivaClient(new Uri("https://api.ciiva.com/api"),"YOUR_APP_ID", "YOUR_API_KEY"));
+        static readonly Lazy<ICiivaClient> CiivaClientFactory = new Lazy<ICiivaClient>(()=>new CiivaClient(new Uri(CiivaConnectionParameters.CUrl),"YOUR_APP_ID", "YOUR_API_KEY"));
         public CiivaPartSource(IPartSourcePreferenceManager preferenceManager, string partSourceGuid)
         {            
             this.partSourceGuid = partSourceGuid;            
@@ -124,15 +124,15 @@ namespace PartSource.Ciiva
                 // Each option flag adds one related data set to the request; with no flags the
                 // list stays empty.
                 var includes = new List<string>();
-                if (request.Options.Contains("IncludeManufactureDocuments"))
+                if (request.Options.Contains(Constatnts.OptionIncludeManufacturDocuments))
                 {
                     includes.Add("datasheets");
                 }
-                if (request.Options.Contains("IncludeSupplierPrices"))
+                if (request.Options.Contains(Constatnts.OptionIncludeSupplierPrices))
                 {
                     includes.Add("prices");
                 }
-                if (request.Options.Contains("IncludeSupplierStocks"))
+                if (request.Options.Contains(Constatnts.OptionIncludeSupplierStocks))
                 {
                     includes.Add("stocks");
                 }

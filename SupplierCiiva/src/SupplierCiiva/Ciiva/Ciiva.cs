@@ -34,8 +34,8 @@ namespace SupplierCiiva.Ciiva
         #region Class Methods
         public CiivaSourceRelationship(PartItem partItem, SupplierItem supplierItem, string supplierPartNumberAlias = null)
         {
-            ProviderName = "Ciiva";
-            ProviderGUID = "7A819525-F41E-4ADC-9CD0-9D9FA8B5FCE8";
+            ProviderName = CiivaPartSource.CiivaPartSourceName;
+            ProviderGUID = CiivaPartSource.CiivaPartSourceGuid;
             PartId = partItem.PartId;
 
             // supplier info
@@ -385,12 +385,12 @@ namespace SupplierCiiva.Ciiva
             // parameters, supplier parts, prices and stock.
             options = new List<string>
 			          {
-			              "IncludeManufactureDocuments",
-			              "IncludeManufactureParameters",
-			              "IncludeSupplierParts",
-			              "IncludeSupplierParameters",
-			              "IncludeSupplierPrices",
-			              "IncludeSupplierStocks"
+			              Constatnts.OptionIncludeManufacturDocuments,
+			              Constatnts.OptionIncludeManufacturParameters,
+			              Constatnts.OptionIncludeSupplierParts,
+			              Constatnts.OptionIncludeSupplierParameters,
+			              Constatnts.OptionIncludeSupplierPrices,
+			              Constatnts.OptionIncludeSupplierStocks
 			          };
         }
 
@@ -417,7 +417,7 @@ namespace SupplierCiiva.Ciiva
                                   PageSize = int.MaxValue
                               };
 
-                var partSource = new CiivaPartSource(new InternalSupplierPreferenceManager(supplierPreferences.Preference), "7A819525-F41E-4ADC-9CD0-9D9FA8B5FCE8");
+                var partSource = new CiivaPartSource(new InternalSupplierPreferenceManager(supplierPreferences.Preference), CiivaPartSource.CiivaPartSourceGuid);
 
                 var result = partSource.SearchBySupplierPartNumber(request).FirstOrDefault();
                 if (result == null)
@@ -509,7 +509,7 @@ namespace SupplierCiiva.Ciiva
                                   Options = options
                               };
 
-                var partSource = new CiivaPartSource(new InternalSupplierPreferenceManager(supplierPreferences.Preference), "7A819525-F41E-4ADC-9CD0-9D9FA8B5FCE8");
+                var partSource = new CiivaPartSource(new InternalSupplierPreferenceManager(supplierPreferences.Preference), CiivaPartSource.CiivaPartSourceGuid);
 
                 var result = partSource.SearchByManufacturerPartNumber(request).FirstOrDefault();
                 if (result == null)
@@ -592,7 +592,7 @@ namespace SupplierCiiva.Ciiva
                                   Options = options
                               };
 
-                var partSource = new CiivaPartSource(new InternalSupplierPreferenceManager(supplierPreferences.Preference), "7A819525-F41E-4ADC-9CD0-9D9FA8B5FCE8");
+                var partSource = new CiivaPartSource(new InternalSupplierPreferenceManager(supplierPreferences.Preference), CiivaPartSource.CiivaPartSourceGuid);
 
                 var result = partSource.SearchByKeyWord(request).FirstOrDefault();
 
