@@ -299,11 +299,9 @@ namespace PartSource.Ciiva
             try
             {
                 listOfAsyncTasks.ForEach(t => t.Start());
-                var work = listOfAsyncTasks.ToArray();
-                
                 // WaitAll on an empty array returns at once, so no identifiers gives an empty
                 // list.
-                Task.WaitAll(work);
+                Task.WaitAll(listOfAsyncTasks.ToArray());
                 foreach (Task<IEnumerable<PartItemWithPartIdentifier>> t in listOfAsyncTasks)
                 {
                     listOfPartItem.AddRange(t.Result);

@@ -77,9 +77,7 @@ namespace PartSource.Ciiva
 
             pref.SelectedSuppliers = new List<Supplier>();
             
-            var tmpSuppliers = GetAvailableSuppliers(orderedLocations).ToList();
-            
-            foreach (var supplier in tmpSuppliers)
+            foreach (var supplier in GetAvailableSuppliers(orderedLocations))
             {
                 // A default supplier listed twice would add the same available supplier twice.
                 foreach (var dSupplier in  CiivaSettings.DefaultSuppliers)
@@ -225,8 +223,7 @@ namespace PartSource.Ciiva
                 return false;
             }
 
-            var res = xL.Except(yL, comparer);
-            return !res.Any() && !yL.Except(xL, comparer).Any();
+            return !xL.Except(yL, comparer).Any() && !yL.Except(xL, comparer).Any();
         }
 
         

@@ -180,7 +180,7 @@ namespace PartSource.Ciiva
         /// </summary>
         private static List<CurrencyOrder> GetCurrencyList(bool isEnabled)
         {
-            var currencyOrders = new List<CurrencyOrder>()
+            return new List<CurrencyOrder>()
             {
                 new CurrencyOrder(){CurrencyCode = "USD", Order = 0, Enabled = isEnabled},
                 new CurrencyOrder(){CurrencyCode = "AUD", Order = 1, Enabled = isEnabled},
@@ -196,8 +196,6 @@ namespace PartSource.Ciiva
                 new CurrencyOrder(){CurrencyCode = "CNY", Order = 11, Enabled = isEnabled},
                 new CurrencyOrder(){CurrencyCode = "CHF", Order = 12, Enabled = isEnabled},
             };
-
-            return currencyOrders;
         }
 
         private static List<CurrencyOrder> GetAvailableCurrencies()

@@ -175,8 +175,7 @@ namespace PartSource.Ciiva
                 return new List<string> {supplierComponent.StockItems.First().LocationName};
             }
             var availableLocations = supplierComponent.StockItems.Select(l => l.LocationName).ToList();
-            var selectedLocation = CiivaSupplierLocation.OrderCiivaSupplierByUserOrder(availableLocations, preference.OrderedLocations); 
-            return selectedLocation;
+            return CiivaSupplierLocation.OrderCiivaSupplierByUserOrder(availableLocations, preference.OrderedLocations);
         }
 
         private IEnumerable<StockItem> GetStockItems(Altium.Ciiva.Dto.AltiumSupplierComponent supplierComponent,
@@ -318,7 +317,7 @@ namespace PartSource.Ciiva
             // This picks the currency of the first enabled preference, in the user's order, that
             // appears in this supplier's price breaks. The match ignores case. It returns null
             // when no enabled preference matches, which makes the caller skip prices entirely.
-            string currency = supplierComponent.PriceBreaks
+            return supplierComponent.PriceBreaks
                 .Join(preference.OrderedCurrencies,
                     ciivaPrice => ciivaPrice.CurrencyName.ToLower(),
                     prefPrice => prefPrice.CurrencyCode.ToLower(),
@@ -327,7 +326,6 @@ namespace PartSource.Ciiva
                 .OrderBy(a => a.prefPrice.Order)
                 .Select(a => a.ciivaPrice.CurrencyName)
                 .FirstOrDefault();
-            return currency;
         }
     }
 }

@@ -130,7 +130,6 @@ namespace PartSource.Ciiva
                     // A manufacturer part with no matching offers still gets a relationship, with
                     // an empty list.
                     var mappedSupplierComponents = listOfResultCiivaComponentsList
-                        .ToList()
                         .Where(s => manufacturerComponent.Details.ManufacturerComponentId.Equals(s.ManufacturerComponentId))
                         .ToList();
 

@@ -66,11 +66,10 @@ namespace PartSource.Ciiva.Settings
             {
                 return 0;
             }
-            
-            var location = obj;
+
             // Hash uses Id and order; Enabled is left out, which only causes collisions between
             // entries differing by it.
-            return Tuple.Create(location.Id, location.Order).GetHashCode();
+            return Tuple.Create(obj.Id, obj.Order).GetHashCode();
         }
     }
 }

@@ -78,9 +78,7 @@ namespace PartSource.Interface.Extensions
             var result = options.FirstOrDefault(o => !string.IsNullOrEmpty(o) && o.StartsWith(option, StringComparison.OrdinalIgnoreCase));
             if (string.IsNullOrEmpty(result)) return null;
 
-            var optionvalue = result.Substring(option.Length, result.Length - option.Length);
-
-            return optionvalue;
+            return result.Substring(option.Length, result.Length - option.Length);
         }
     }
 }

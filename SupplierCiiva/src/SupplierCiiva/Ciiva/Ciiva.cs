@@ -442,9 +442,7 @@ namespace SupplierCiiva.Ciiva
                     // ignoring case.
                     foreach (var p in result.PartItems)
                     {
-                        var sItems = p.SupplierItems;
-
-                        var supplierItem = sItems.FirstOrDefault(item => string.Equals(item.SupplierName, supplierName, StringComparison.OrdinalIgnoreCase));
+                        var supplierItem = p.SupplierItems.FirstOrDefault(item => string.Equals(item.SupplierName, supplierName, StringComparison.OrdinalIgnoreCase));
 
                         if (supplierItem != null)
                         {

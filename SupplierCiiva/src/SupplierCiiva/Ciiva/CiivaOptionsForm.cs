@@ -418,11 +418,10 @@ namespace SupplierCiiva.Ciiva
 			var suppIdColumn = listOfSuppliers.Columns[CFieldSupplierSupplierId];
 			foreach (var item in _supplierPreferences.Preference.SelectedSuppliers)
 			{
-				var supplierForSelect = item;
 				// Saved suppliers are matched to rows by SupId through the hidden id column, not
 				// by object identity, because the rows were just rebuilt from CiivaSettings. A
 				// saved supplier with no row under the enabled locations is skipped.
-				var supplierNode = listOfSuppliers.Nodes.FirstOrDefault(n => Equals(supplierForSelect.SupId, n.GetValue(suppIdColumn)));
+				var supplierNode = listOfSuppliers.Nodes.FirstOrDefault(n => Equals(item.SupId, n.GetValue(suppIdColumn)));
 				if (supplierNode != null)
 				{
 					supplierNode.SetValue(CFieldSupplierEnabled, true);
